@@ -24,15 +24,14 @@ public class BallGenerator : MonoBehaviour
             // find the next position which isnt within the radius of previous position:
             do
             {
-                // Position is this transform plus bounds.min, and bounds are already world space,
-                // so the origin is counted twice unless the transform sits at zero.
+                // Bounds are already in world space; z stays this transform's.
                 ballPos = transform.position;
 
                 float boxWidth = col.bounds.size.x;
                 float boxHeight = col.bounds.size.y;
 
-                ballPos.x += Random.value * boxWidth + col.bounds.min.x;
-                ballPos.y += Random.value * boxHeight + col.bounds.min.y;
+                ballPos.x = Random.value * boxWidth + col.bounds.min.x;
+                ballPos.y = Random.value * boxHeight + col.bounds.min.y;
             }
             while (withinRadius(radius, spawnedSpots, ballPos));
 

@@ -88,4 +88,24 @@ public class BallTests : LevelTest
         Engine.Run(3);
         Assert.Equal(1, marker.particleCount);
     }
+
+    [Fact]
+    public void ScattersInsideTheBoxAwayFromTheOrigin()
+    {
+        BallGenerator generator = Find<BallGenerator>();
+        generator.transform.position = new Vector3(10, 5, 3);
+        Begin();
+        Bounds box = generator.GetComponent<BoxCollider2D>().bounds;
+        float radius = generator.prefab_ball.GetComponent<SphereCollider>().radius;
+        Transform[] balls = Enemies.Select(b => b.transform).ToArray();
+        Assert.Equal(generator.ballCount, balls.Length);
+        foreach (Transform ball in balls)
+        {
+            Assert.Same(generator.transform, ball.parent);
+            Assert.InRange(ball.position.x, box.min.x, box.max.x);
+            Assert.InRange(ball.position.y, box.min.y, box.max.y);
+            Assert.Equal(3, ball.position.z);
+            Assert.All(balls.Where(other => other != ball), other => Assert.True(Vector3.Distance(ball.position, other.position) >= 2 * radius));
+        }
+    }
 }
