@@ -25,8 +25,12 @@ public static class Program
 
         BallControl player = Find<BallControl>(b => b.isPlayer);
         Rigidbody body = player.GetComponent<Rigidbody>();
-        Host.Fling(player, 2, 1);
-        Show("Drag the ball to +2,+1 and let go: velocity " + body.velocity);
+        Host.Press(player);
+        Host.Drag(2, 1);
+        LineRenderer arrow = Find<LineRenderer>();
+        Show("Press on the ball, drag it to +2,+1: arrow from " + arrow.GetPosition(0) + " to " + arrow.GetPosition(1));
+        Host.Release();
+        Show("Let go: velocity " + body.velocity);
         Host.Collide(player.gameObject, Find<item_candy>().gameObject);
         Show("The ball hits the candy: velocity " + body.velocity + ", HP " + player.HP);
         BallControl enemy = Find<BallControl>(b => b.isEnemy);

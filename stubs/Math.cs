@@ -121,7 +121,6 @@ namespace UnityEngine
         }
 
         public Vector3 min => center - size / 2;
-        public Vector3 max => center + size / 2;
     }
 
     public struct Color

@@ -102,8 +102,8 @@ public class BallTests : LevelTest
         foreach (Transform ball in balls)
         {
             Assert.Same(generator.transform, ball.parent);
-            Assert.InRange(ball.position.x, box.min.x, box.max.x);
-            Assert.InRange(ball.position.y, box.min.y, box.max.y);
+            Assert.InRange(ball.position.x, box.min.x, box.min.x + box.size.x);
+            Assert.InRange(ball.position.y, box.min.y, box.min.y + box.size.y);
             Assert.Equal(3, ball.position.z);
             Assert.All(balls.Where(other => other != ball), other => Assert.True(Vector3.Distance(ball.position, other.position) >= 2 * radius));
         }

@@ -104,7 +104,8 @@ public class RuleTests : LevelTest
         Assert.Equal(string.Empty, hud.GUIOutput.text);
 
         SceneManager.LoadScene("Level1");
-        Engine.Frame();
+        Engine.Run(1.5f + Time.deltaTime);
+        Assert.Equal("Break 3 blocks to win", HUD.Instance().GUIOutput.text);
         Press("F9");
         Engine.Run(4);
         Assert.Equal("Winner!", HUD.Instance().GUIOutput.text);
