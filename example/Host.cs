@@ -116,6 +116,17 @@ public static class Host
         Engine.Frame();
     }
 
+    /// <summary>
+    /// Presses a key or button ("F9", "Cancel") for a frame, then lets it go for a frame.
+    /// </summary>
+    public static void Press(string button)
+    {
+        Input.held.Add(button);
+        Engine.Frame();
+        Input.held.Remove(button);
+        Engine.Frame();
+    }
+
     public static void Drag(float dx, float dy)
     {
         Input.mousePosition += new Vector3(dx, dy);

@@ -56,9 +56,7 @@ public static class Program
         Host.Fling(player, 1, 0);
         Show("Another swipe");
 
-        Input.held.Add("Cancel");
-        Engine.Frame();
-        Input.held.Remove("Cancel");
+        Host.Press("Cancel");
         Show("Press Cancel");
         HUD.Instance().Quit();
         Engine.Run(60);

@@ -36,14 +36,6 @@ public abstract class LevelTest
 
     protected static int Played(AudioClip[] clips) => All<AudioSource>().Count(a => a.isPlaying && clips.Contains(a.clip));
 
-    protected static void Press(string button)
-    {
-        Input.held.Add(button);
-        Engine.Frame();
-        Input.held.Remove(button);
-        Engine.Frame();
-    }
-
     protected static void AssertNear(Vector3 expected, Vector3 actual)
     {
         Assert.True((expected - actual).magnitude < 1e-4f, $"expected {expected}, got {actual}");

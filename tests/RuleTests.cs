@@ -63,7 +63,7 @@ public class RuleTests : LevelTest
     public void F9WinsAtOnce()
     {
         Begin();
-        Press("F9");
+        Host.Press("F9");
         Assert.Equal("Winner!", HUD.Instance().GUIOutput.text);
         Assert.True(HUD.Instance().nextLevelButton.gameObject.activeSelf);
     }
@@ -72,7 +72,7 @@ public class RuleTests : LevelTest
     public void ButtonsLoadLevelsWithACleanHud()
     {
         Begin();
-        Press("F9");
+        Host.Press("F9");
         HUD.Instance().NextLevel();
         Engine.Frame();
         Assert.Equal("Level2", SceneManager.GetActiveScene().name);
@@ -106,7 +106,7 @@ public class RuleTests : LevelTest
         SceneManager.LoadScene("Level1");
         Engine.Run(1.5f + Time.deltaTime);
         Assert.Equal("Break 3 blocks to win", HUD.Instance().GUIOutput.text);
-        Press("F9");
+        Host.Press("F9");
         Engine.Run(4);
         Assert.Equal("Winner!", HUD.Instance().GUIOutput.text);
     }
@@ -117,12 +117,12 @@ public class RuleTests : LevelTest
         Begin();
         GameObject menu = HUD.Instance().inGameMenu;
         Assert.False(menu.activeSelf);
-        Press("Cancel");
+        Host.Press("Cancel");
         Assert.True(menu.activeSelf);
-        Press("Cancel");
+        Host.Press("Cancel");
         Assert.False(menu.activeSelf);
         Globals.Instance().allowInGameMenu = false;
-        Press("Cancel");
+        Host.Press("Cancel");
         Assert.False(menu.activeSelf);
     }
 
