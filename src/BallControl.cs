@@ -116,6 +116,7 @@ public class BallControl : MonoBehaviour
         {
             globals.MoveCount++;
             moves++;
+            selected = null;
 
             // move the ball
             Vector3 velocity = end - start;
@@ -165,9 +166,9 @@ public class BallControl : MonoBehaviour
             v2 = hitee.velocity;
         }
 
-        // Speed minus the dot product with the other body's velocity. Closing speed gives larger
-        // values. For v1=(5,0,0) and v2=(-1,0,0) that is 5+5=10.
-        float deltaVelocity = v1.magnitude - Vector3.Dot(v1, v2);
+        // Speed minus the other body's velocity along this one's. Closing speed gives larger
+        // values. For v1=(5,0,0) and v2=(-1,0,0) that is 5+1=6.
+        float deltaVelocity = v1.magnitude - Vector3.Dot(v1.normalized, v2);
         if (hitparticles != null)
         {
             // The bands pick bigger effects for harder hits. Under 2 keeps collisions[0]. Entries

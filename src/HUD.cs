@@ -57,16 +57,23 @@ public class HUD : MonoBehaviour
     void Start()
     {
         ReStart();
-        // The handler is never removed. Each Start adds another, which runs on every later load.
-        UnityEngine.SceneManagement.SceneManager.sceneLoaded += delegate
-        {
-            ReStart();
-        };
+        // The handler is removed when this HUD is destroyed.
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded += OnSceneLoaded;
+    }
+
+    void OnSceneLoaded(UnityEngine.SceneManagement.Scene scene, UnityEngine.SceneManagement.LoadSceneMode mode)
+    {
+        ReStart();
+    }
+
+    void OnDestroy()
+    {
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded -= OnSceneLoaded;
     }
 
     void ReStart()
     {
-        // Checks for a destroyed HUD, because the sceneLoaded handler can outlive it.
+        // Checks for a destroyed HUD.
         if (this == null || gameObject == null)
         {
             return;

@@ -44,7 +44,7 @@ public class LevelBoundary : MonoBehaviour
 
                 // Only the exit that brings the count to exactly zero triggers the loss. A start
                 // value of 0 never loses, and the count then goes negative.
-                if (loseIfThisManyPlayerBallsLeave == 0)
+                if (control.isPlayer && loseIfThisManyPlayerBallsLeave == 0)
                 {
                     globals.TriggerLoss("You left too soon!");
                 }

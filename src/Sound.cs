@@ -85,6 +85,7 @@ public class Sound : MonoBehaviour {
             if(!standAlone){s_asrc = audioSource;}
             audio.transform.SetParent(Instance().transform);
         }
+        audioSource.transform.position = p;
         audioSource.clip = noise;
         audioSource.spatialBlend = is3D ? 1 : 0;
         audioSource.Play();

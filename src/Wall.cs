@@ -2,6 +2,7 @@ using UnityEngine;
 
 public class Wall : MonoBehaviour {
     private float currentHP;
+    private bool broken;
     public float HP = 10;
     public float CurrentHP
     {
@@ -41,7 +42,8 @@ public class Wall : MonoBehaviour {
         int spriteIndex = Mathf.Min(Mathf.FloorToInt((HP - Mathf.Max(CurrentHP, 0)) / HP * (spriteList.Length - 1)), spriteList.Length - 1);
         theSpriteRenderer.sprite = spriteList[spriteIndex];
 
-        if (CurrentHP <= 0) {
+        if (CurrentHP <= 0 && !broken) {
+            broken = true;
             // A collider depth over .5 marks a top-middle block, which gets its own break sound.
             bool topMiddleBlock = GetComponent<BoxCollider>().size.z > .5f;
             Sound.Instance().PlayBreakSound(transform.position, topMiddleBlock);
@@ -79,7 +81,7 @@ public class Wall : MonoBehaviour {
         }
         // Subtracts the other body's velocity along this block's velocity. Zero is skipped and any
         // other result deals its absolute value as damage.
-        float effVel = (vel.magnitude - Vector3.Dot(vel, velOther));
+        float effVel = (vel.magnitude - Vector3.Dot(vel.normalized, velOther));
         if (effVel != 0){
             damage(Mathf.Abs(effVel));
         }

@@ -151,6 +151,7 @@ namespace UnityEngine
             {
                 return;
             }
+            SendMessage("OnDestroy");
             base.Kill();
             components.ForEach(c => c.destroyed = true);
             transform.children.ToList().ForEach(child => child.gameObject.Kill());

@@ -29,6 +29,11 @@ public class BallTests : LevelTest
         Assert.All(Enumerable.Range(0, arrow.positionCount), i => AssertNear(ball, arrow.GetPosition(i)));
         Assert.False(particles.swipe.activeSelf);
         Assert.Equal(1, Played(Sound.Instance().wooshSounds));
+
+        Input.held.Add("mouse0");
+        Engine.Frame();
+        Host.Release();
+        Assert.Equal(1, Globals.Instance().MoveCount);
     }
 
     [Fact]
@@ -55,10 +60,11 @@ public class BallTests : LevelTest
         BallControl enemy = Enemies[0];
         ParticleSystem[] bands = TheParticles.Instance().collisions;
         float[] strengths = { 1.5f, 2.5f, 5, 8 };
+        enemy.GetComponent<Rigidbody>().velocity = new Vector3(-1, 0);
         for (int i = 0; i < bands.Length; i++)
         {
             float hp = player.HP;
-            player.GetComponent<Rigidbody>().velocity = new Vector3(strengths[i], 0);
+            player.GetComponent<Rigidbody>().velocity = new Vector3(strengths[i] - 1, 0);
             player.gameObject.SendMessage("OnCollisionEnter", new Collision(enemy.gameObject, new Vector3(i, 2)));
             Assert.Equal(hp - strengths[i], player.HP, 4);
             Assert.Equal((int)strengths[i] + 1, bands[i].particleCount);

@@ -131,10 +131,10 @@ public class RuleTests : LevelTest
     {
         Begin();
         LevelBoundary boundary = Find<LevelBoundary>();
-        boundary.loseIfThisManyPlayerBallsLeave = -1;
-        Host.Exit(boundary, Player.gameObject);
-        Assert.False(Globals.Instance().levelHasBeenWon);
+        boundary.loseIfThisManyPlayerBallsLeave = 0;
         Host.Exit(boundary, Enemies[0].gameObject);
+        Assert.False(Globals.Instance().levelHasBeenWon || Globals.Instance().levelHasBeenLost);
+        Host.Exit(boundary, Player.gameObject);
         Assert.Equal("Winner!", HUD.Instance().GUIOutput.text);
     }
 

@@ -14,14 +14,15 @@ public class SoundTests : LevelTest
     {
         Begin();
         Sound sound = Sound.Instance();
+        Vector3 at = new Vector3(1, 2, 3);
         (Action play, AudioClip[] clips)[] categories =
         {
-            (() => sound.PlayImpactSound(Vector3.zero, true), sound.impactSounds),
-            (() => sound.PlayBreakSound(Vector3.zero, true), sound.breakSounds),
-            (() => sound.PlayWooshSound(Vector3.zero, true), sound.wooshSounds),
-            (() => sound.PlayBabySound(Vector3.zero, true), sound.babySounds),
-            (() => sound.PlayWinSound(Vector3.zero, true), sound.winSounds),
-            (() => sound.PlayLossSound(Vector3.zero, true), sound.lossSounds),
+            (() => sound.PlayImpactSound(at, true), sound.impactSounds),
+            (() => sound.PlayBreakSound(at, true), sound.breakSounds),
+            (() => sound.PlayWooshSound(at, true), sound.wooshSounds),
+            (() => sound.PlayBabySound(at, true), sound.babySounds),
+            (() => sound.PlayWinSound(at, true), sound.winSounds),
+            (() => sound.PlayLossSound(at, true), sound.lossSounds),
         };
         foreach ((Action play, AudioClip[] clips) in categories)
         {
@@ -30,6 +31,7 @@ public class SoundTests : LevelTest
             {
                 play();
                 AudioClip clip = All<AudioSource>().Last().clip;
+                AssertNear(at, All<AudioSource>().Last().transform.position);
                 Assert.Contains(clip, clips);
                 Assert.NotSame(last, clip);
                 last = clip;

@@ -20,8 +20,7 @@ public class WallTests : LevelTest
         Assert.Equal(50, block.drag);
         Assert.Equal(0, Globals.Instance().WallsBroken);
 
-        block.velocity = Vector3.zero;
-        ball.velocity = new Vector3(1.5f, 0);
+        ball.velocity = new Vector3(2.5f, 0);
         Host.Collide(Player.gameObject, wall.gameObject);
         Assert.Equal(1, Globals.Instance().WallsBroken);
         Assert.Equal(1, Played(Sound.Instance().breakSounds));
