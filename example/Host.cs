@@ -117,7 +117,8 @@ public static class Host
     }
 
     /// <summary>
-    /// Presses a key or button ("F9", "Cancel") for a frame, then lets it go for a frame.
+    /// Presses a key or button ("F9", "Cancel", or "mouse0" away from any ball) for a frame, then
+    /// lets it go for a frame.
     /// </summary>
     public static void Press(string button)
     {

@@ -30,9 +30,7 @@ public class BallTests : LevelTest
         Assert.False(particles.swipe.activeSelf);
         Assert.Equal(1, Played(Sound.Instance().wooshSounds));
 
-        Input.held.Add("mouse0");
-        Engine.Frame();
-        Host.Release();
+        Host.Press("mouse0");
         Assert.Equal(1, Globals.Instance().MoveCount);
     }
 
