@@ -47,22 +47,22 @@ public class Wall : MonoBehaviour {
             // A collider depth over .5 marks a top-middle block, which gets its own break sound.
             bool topMiddleBlock = GetComponent<BoxCollider>().size.z > .5f;
             Sound.Instance().PlayBreakSound(transform.position, topMiddleBlock);
-            Globals theGlobals = Globals.Instance();
-            theGlobals.WallsBroken += 1;
+            Globals globals = Globals.Instance();
+            globals.WallsBroken += 1;
 
-            TheParticles theTheParticles = TheParticles.Instance();
-            if(theTheParticles.blockBreak != null)
+            TheParticles particles = TheParticles.Instance();
+            if(particles.blockBreak != null)
             {
-                theTheParticles.blockBreak.transform.position = transform.position;
-                var main = theTheParticles.blockBreak.main;
+                particles.blockBreak.transform.position = transform.position;
+                var main = particles.blockBreak.main;
                 main.startColor = GetComponent<SpriteRenderer>().color;
-                theTheParticles.blockBreak.Emit(20);
+                particles.blockBreak.Emit(20);
             }
 
             Destroy(gameObject);
         }
     }
-    public void damage(float dmg, UnityEngine.Vector3 dir = default(Vector3))
+    public void damage(float dmg, Vector3 dir = default(Vector3))
     {
         CurrentHP -= dmg;
         // Drag scales with remaining HP: full HP gives 100 and half HP gives 50.
