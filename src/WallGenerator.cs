@@ -25,19 +25,18 @@ public class WallGenerator : MonoBehaviour {
 
         // This writes onto the referenced prefab, so every block spawned afterwards starts with
         // this HP.
-        var wallPrefabComponent = prefab_wall.GetComponent<Wall>();
-        wallPrefabComponent.HP = HP;
+        prefab_wall.GetComponent<Wall>().HP = HP;
 
         for (int i = 0; i <= countX; i++) {
             for (int j = 0; j <= countY; j++) {
                 // Without fill, only cells in the first or last row or column are spawned.
                 if( fill || ( i==0 || j==0 || i==Mathf.FloorToInt( countX ) || j==Mathf.FloorToInt( countY ) ) ) {
-                    Vector3 temp = transform.position;
-                    temp.x = bc.bounds.min.x + ( leftoverX + prefab_wallX ) * i;
-                    temp.y = bc.bounds.min.y + ( leftoverY + prefab_wallY ) * j;
+                    Vector3 cellPosition = transform.position;
+                    cellPosition.x = bc.bounds.min.x + ( leftoverX + prefab_wallX ) * i;
+                    cellPosition.y = bc.bounds.min.y + ( leftoverY + prefab_wallY ) * j;
 
-                    GameObject gameObject = Instantiate( prefab_wall, temp, Quaternion.identity );
-                    gameObject.transform.parent = transform;
+                    GameObject newWall = Instantiate( prefab_wall, cellPosition, Quaternion.identity );
+                    newWall.transform.parent = transform;
                 }
             }
         }
@@ -66,11 +65,11 @@ public class WallGenerator : MonoBehaviour {
         for( int i = 0; i <= countX; i++ ) {
             for( int j = 0; j <= countY; j++ ) {
                 if( fill || ( i==0 || j==0 || i==Mathf.FloorToInt( countX ) || j==Mathf.FloorToInt( countY ) ) ) { 
-                    Vector3 temp = transform.position;
-                    temp.x = bc.bounds.min.x + ( leftoverX + prefab_wallX ) * i;
-                    temp.y = bc.bounds.min.y + ( leftoverY + prefab_wallY ) * j;
+                    Vector3 cellPosition = transform.position;
+                    cellPosition.x = bc.bounds.min.x + ( leftoverX + prefab_wallX ) * i;
+                    cellPosition.y = bc.bounds.min.y + ( leftoverY + prefab_wallY ) * j;
 
-                    Gizmos.DrawCube( temp, new Vector3( prefab_wallX, prefab_wallY ) );
+                    Gizmos.DrawCube( cellPosition, new Vector3( prefab_wallX, prefab_wallY ) );
                 }
             }
         }
