@@ -36,7 +36,7 @@ public class BallGenerator : MonoBehaviour
             while (withinRadius(radius, spawnedSpots, ballPos));
 
             // Spawn ball in new position
-            GameObject newBall = (GameObject)Instantiate(prefab_ball, ballPos, Quaternion.identity);
+            GameObject newBall = Instantiate(prefab_ball, ballPos, Quaternion.identity);
             newBall.transform.parent = transform;
 
             // add this position to array so we dont overlap
