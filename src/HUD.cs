@@ -58,7 +58,7 @@ public class HUD : MonoBehaviour
     {
         ReStart();
         // The handler is removed when this HUD is destroyed.
-        UnityEngine.SceneManagement.SceneManager.sceneLoaded += OnSceneLoaded;
+        SceneManager.sceneLoaded += OnSceneLoaded;
     }
 
     void OnSceneLoaded(UnityEngine.SceneManagement.Scene scene, UnityEngine.SceneManagement.LoadSceneMode mode)
@@ -68,7 +68,7 @@ public class HUD : MonoBehaviour
 
     void OnDestroy()
     {
-        UnityEngine.SceneManagement.SceneManager.sceneLoaded -= OnSceneLoaded;
+        SceneManager.sceneLoaded -= OnSceneLoaded;
     }
 
     void ReStart()

@@ -1,9 +1,9 @@
 using UnityEngine;
 
 public class TheParticles : MonoBehaviour {
-    public UnityEngine.ParticleSystem blockBreak;
-    public UnityEngine.ParticleSystem[] collisions;
-    public UnityEngine.ParticleSystem identifyPlayer;
+    public ParticleSystem blockBreak;
+    public ParticleSystem[] collisions;
+    public ParticleSystem identifyPlayer;
     public GameObject swipe;
 
     static TheParticles instance;
