@@ -28,7 +28,7 @@ namespace TMPro.Examples
                     GameObject go = new GameObject();
                     // Every object sits at the origin, so all of them overlap and render at the
                     // same spot.
-                    go.transform.position = new Vector3(0, 0, 0);
+                    go.transform.position = Vector3.zero;
 
                     TextMeshPro text = go.AddComponent<TextMeshPro>();
                     text.alignment = TextAlignmentOptions.Center;
@@ -40,7 +40,7 @@ namespace TMPro.Examples
                 else
                 {
                     GameObject go = new GameObject();
-                    go.transform.position = new Vector3(0, 0, 0);
+                    go.transform.position = Vector3.zero;
 
                     TextMesh text = go.AddComponent<TextMesh>();
 
