@@ -33,8 +33,7 @@ public class BallControl : MonoBehaviour
         selected = this;
         if (selected != null)
         {
-            Camera camera = Camera.main;
-            selectedPlane = new Plane(camera.transform.forward, selected.transform.position);
+            selectedPlane = new Plane(Camera.main.transform.forward, selected.transform.position);
         }
     }
 
